@@ -36,7 +36,7 @@ namespace IxmeZo.Mseries.AppServer
                 properties["port"] = localPortNum;
                 BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
                 BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
-                serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
                 TcpChannel channel = new TcpChannel(properties, clientProvider, serverProvider);
                 System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(channel, false);
             }

@@ -23,6 +23,7 @@ namespace IxmeZo.Mseries.AppServer
                 ChannelServices.RegisterChannel(new TcpChannel(), false);
                 object mgr = Activator.GetObject(typeof(AppServerMgr), "tcp://localhost:8085/IAppServerMgr");
                 Assert.Equal(typeof(AppServerMgr).FullName, mgr.ToString());
+                Assert.Throws<System.Security.SecurityException>(() => mgr.Equals(new AppServerMgr()));
             }
             finally
             {
